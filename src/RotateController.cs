@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class RotateController : MonoBehaviour {
+	public Vector3 RotVec;
+	public Space space = Space.Self;
+	
+	private void Update() {
+		// RotVec is in degrees per second per axis. Scaling by deltaTime keeps the speed
+		// independent of frame rate.
+		transform.Rotate (Vector3.Scale(RotVec,new Vector3(Time.deltaTime,Time.deltaTime,Time.deltaTime)), this.space);
+	}
+}
