@@ -16,6 +16,7 @@ namespace HeadsHelpers
 
         public List<BrightnessParam> brightnessParams = new List<BrightnessParam>();
         private Color lastColor;
+        private float lastBrightness;
         private Color tmpColor;
 
         private float brightness = 1f;
@@ -48,12 +49,12 @@ namespace HeadsHelpers
 
         private void Update()
         {
-            // endMat only updates when refMat's colour changes, so a brightness change alone shows
-            // up only then. For example, (0.8, 0.6, 0.4) at brightness 0.5 with endAlpha 0.3
-            // becomes (0.4, 0.3, 0.2, 0.3).
-            if (this.lastColor != this.refMat.color)
+            // endMat updates when refMat's colour or the brightness changes. For example,
+            // (0.8, 0.6, 0.4) at brightness 0.5 with endAlpha 0.3 becomes (0.4, 0.3, 0.2, 0.3).
+            if (this.lastColor != this.refMat.color || this.lastBrightness != this.brightness)
             {
                 this.tmpColor = this.lastColor = this.refMat.color;
+                this.lastBrightness = this.brightness;
                 this.tmpColor *= this.brightness;
                 this.tmpColor.a = this.endAlpha;
                 this.endMat.color = this.tmpColor;
