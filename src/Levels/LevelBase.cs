@@ -1,5 +1,4 @@
 using UnityEngine;
-using Levels.Level_TheLine;
 
 namespace Levels
 {
