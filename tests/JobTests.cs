@@ -120,6 +120,11 @@ namespace Tests
             scene.levelButtons.FocusLevel(scene.levelLeft);
             Assert.Equal("Standard", scene.headMaterial.shader.name);
             Assert.Equal(new Color(1f, 1f, 1f), scene.headMaterial.color);
+
+            scene.levelButtons.FocusLevel(scene.levelRight);
+            scene.head.matParams[0].defaultParams.shaderName = "";
+            scene.levelButtons.FocusLevel(scene.levelLeft);
+            Assert.Equal("Unlit/Color", scene.headMaterial.shader?.name);
         }
 
         [Fact]

@@ -30,6 +30,12 @@ namespace HeadsHelpers
             LevelsButtonsController.Instance.OnLevelChangedFadeCompletedEvent += this.LevelChangedFadeCompleted;
         }
 
+        private void OnDestroy()
+        {
+            if (LevelsButtonsController.Instance != null)
+                LevelsButtonsController.Instance.OnLevelChangedFadeCompletedEvent -= this.LevelChangedFadeCompleted;
+        }
+
         private void LevelChangedFadeCompleted(LevelBase level)
         {
             // Reset first, so a null level or a level without an entry uses brightness 1.

@@ -199,10 +199,10 @@ namespace LineCustomization
                         }
                     }
                     // If the level has no entry, restore defaultParams. The shader is only looked
-                    // up again when its name differs.
+                    // up again when its name is set and differs.
                     if (!findRes)
                     {
-                        if (param.material.shader.name != param.defaultParams.shaderName)
+                        if (!string.IsNullOrEmpty(param.defaultParams.shaderName) && param.material.shader.name != param.defaultParams.shaderName)
                             param.material.shader = Shader.Find(param.defaultParams.shaderName);
 
                         if (param.material.HasProperty(param.defaultParams.shaderColorName))

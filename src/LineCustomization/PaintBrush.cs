@@ -117,6 +117,8 @@ namespace LineCustomization
                 return;
 
             this.trails[index].enabled = false;
+            if (index == this.currentTrial)
+                this.currentTrial = -1;
             this.trailsTrans[index].parent = this.trailsParent;
             if (this.usedTrails.Contains(this.trailsTrans[index]))
                 this.usedTrails.Remove(this.trailsTrans[index]);

@@ -68,13 +68,15 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => this.colors[name] = value;
     }
 
-    /// <summary>A shader, known by name. The stand-in has every shader that is asked for.</summary>
+    /// <summary>A shader, known by name. The stand-in has every named shader that is asked for.</summary>
     public class Shader : Object
     {
         private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
 
         public static Shader Find(string name)
         {
+            if (string.IsNullOrEmpty(name))
+                return null;
             if (!shaders.TryGetValue(name, out Shader shader))
                 shaders[name] = shader = new Shader { name = name };
             return shader;
