@@ -60,7 +60,7 @@ namespace LineCustomization
         /// <summary>
         /// -1 means no trail is currently attached to trailsParent.
         /// </summary>
-        private int currentTrial = -1;
+        private int currentTrail = -1;
 
         private bool isBackgroundTouched;
 
@@ -76,9 +76,9 @@ namespace LineCustomization
         /// the invisible-trail cleanup for half a second so a new trail is not reclaimed before it
         /// renders.
         /// </summary>
-        private void EnableTrial()
+        private void EnableTrail()
         {
-            if (currentTrial != -1)
+            if (currentTrail != -1)
                 return;
 
             for (var i = 0; i < this.trails.Length; i++)
@@ -86,7 +86,7 @@ namespace LineCustomization
                 if (!this.usedTrails.Contains(this.trailsTrans[i]))
                 {
                     this.trailTimeFactore = 0;
-                    this.currentTrial = i;
+                    this.currentTrail = i;
                     this.usedTrails.Add(this.trailsTrans[i]);
                     this.trailsTrans[i].parent = this.trailsParent;
                     this.trailsTrans[i].localPosition = Vector3.zero;
@@ -99,41 +99,41 @@ namespace LineCustomization
             }
         }
 
-        private void DisableTrial()
+        private void DisableTrail()
         {
-            if (this.currentTrial == -1)
+            if (this.currentTrail == -1)
                 return;
 
             // Detaching to the scene root leaves the drawn trail in place. It stays in usedTrails
-            // until ClearTrial.
-            this.trailsTrans[this.currentTrial].parent = null;
-            this.currentTrial = -1;
+            // until ClearTrail.
+            this.trailsTrans[this.currentTrail].parent = null;
+            this.currentTrail = -1;
         }
 
-        private void ClearTrial(int index)
+        private void ClearTrail(int index)
         {
             // Tolerates an index out of range, or use before Awake has built trailsTrans.
             if (this.trailsTrans == null || this.trailsTrans.Length <= index || this.trailsTrans[index] == null)
                 return;
 
             this.trails[index].enabled = false;
-            if (index == this.currentTrial)
-                this.currentTrial = -1;
+            if (index == this.currentTrail)
+                this.currentTrail = -1;
             this.trailsTrans[index].parent = this.trailsParent;
             if (this.usedTrails.Contains(this.trailsTrans[index]))
                 this.usedTrails.Remove(this.trailsTrans[index]);
         }
 
-        private void ClearTrials()
+        private void ClearTrails()
         {
             for (var i = 0; i < this.trails.Length; i++)
             {
-                this.ClearTrial(i);
+                this.ClearTrail(i);
             }
             this.isStarted = false;
             // After a reset the brush counts as touching the background.
             this.isBackgroundTouched = true;
-            this.currentTrial = -1;
+            this.currentTrail = -1;
         }
         #endregion Check
 
@@ -147,7 +147,7 @@ namespace LineCustomization
             {
                 this.trailsTrans[i] = this.trails[i].transform;
             }
-            this.ClearTrials();
+            this.ClearTrails();
         }
 
         public override void Init()
@@ -172,10 +172,10 @@ namespace LineCustomization
 
         public override void HeroStarted()
         {
-            // ClearTrials frees every trail before one is taken. The flags are set afterwards
-            // because ClearTrials resets isStarted.
-            this.ClearTrials();
-            this.EnableTrial();
+            // ClearTrails frees every trail before one is taken. The flags are set afterwards
+            // because ClearTrails resets isStarted.
+            this.ClearTrails();
+            this.EnableTrail();
             this.isStarted = true;
             this.isBackgroundTouched = true;
             this.prevRot = this.rotateTrans.rotation;
@@ -194,14 +194,14 @@ namespace LineCustomization
 
         public override void HeroStopped(bool clear)
         {
-            this.DisableTrial();
+            this.DisableTrail();
             base.HeroStopped(clear);
         }
 
         protected override void Died()
         {
             this.isStarted = false;
-            this.DisableTrial();
+            this.DisableTrail();
 
             if (this.particlesController)
                 this.particlesController.StopParticles(false);
@@ -237,7 +237,7 @@ namespace LineCustomization
                 this.isBackgroundTouched = false;
                 if (this.particlesController)
                     this.particlesController.StopParticles(false);
-                this.DisableTrial();
+                this.DisableTrail();
             }
             base.BackgroundLeaved(go);
         }
@@ -250,7 +250,7 @@ namespace LineCustomization
                 if (this.particlesController)
                     this.particlesController.PlayParticles();
 
-                this.EnableTrial();
+                this.EnableTrail();
             }
             base.BackgroundTouched(col);
         }
@@ -260,7 +260,7 @@ namespace LineCustomization
         {
             this.isStarted = false;
             this.rotateTrans.localRotation = Quaternion.identity;
-            this.ClearTrials();
+            this.ClearTrails();
 
             if (this.particlesController)
                 this.particlesController.StopParticles(true);
@@ -279,7 +279,7 @@ namespace LineCustomization
 
         protected override void Update()
         {
-            if (this.currentTrial != -1)
+            if (this.currentTrail != -1)
             {
                 // Ping-pongs trail length between trailTimeFrom and trailTimeTo. The factor may
                 // overshoot 0 or 1 for a frame, and Lerp clamps it. At speed 1 that is roughly one
@@ -293,7 +293,7 @@ namespace LineCustomization
                         this.trailTimeFactoreSign = 1;
 
                     this.trailTimeFactore += Time.smoothDeltaTime * this.trailTimeSpeed * this.trailTimeFactoreSign;
-                    this.trails[this.currentTrial].time = Mathf.Lerp(this.trailTimeFrom, this.trailTimeTo, this.trailTimeFactore);
+                    this.trails[this.currentTrail].time = Mathf.Lerp(this.trailTimeFrom, this.trailTimeTo, this.trailTimeFactore);
                 }
             }
 
@@ -304,7 +304,7 @@ namespace LineCustomization
                 for (var i = 0; i < this.trails.Length; i++)
                 {
                     if (this.trails[i].enabled && !this.trails[i].isVisible)
-                        this.ClearTrial(i);
+                        this.ClearTrail(i);
                 }
             }
 
