@@ -159,7 +159,7 @@ namespace LineCustomization
                 this.particlesController.StopParticles(true);
 
             if (this.brushAnim)
-                this.brushAnim.SetInteger(brushStateName, 0);
+                this.brushAnim.SetInteger(brushStateName, (int)PaintBrush.AnimState.None);
 
             if (this.myAnim)
                 this.myAnim.StopAnim(true);
@@ -266,7 +266,7 @@ namespace LineCustomization
                 this.particlesController.StopParticles(true);
 
             if (this.brushAnim)
-                this.brushAnim.SetInteger(brushStateName, 0);
+                this.brushAnim.SetInteger(brushStateName, (int)PaintBrush.AnimState.None);
 
             if (this.myAnim)
                 this.myAnim.StopAnim(true);
