@@ -304,7 +304,7 @@ namespace LineCustomization
 
             // After a start, turns 1, 3 and 5 raise OnTurnEvenChanged, and turns 2 and 4 raise
             // OnTurnSingularChanged.
-            this.isSingular = this.isSingular ? false : true;
+            this.isSingular = !this.isSingular;
             if (this.isSingular)
             {
                 if (this.OnTurnSingularChanged != null)
