@@ -7,6 +7,6 @@ public class RotateController : MonoBehaviour {
 	private void Update() {
 		// RotVec is in degrees per second per axis. Scaling by deltaTime keeps the speed
 		// independent of frame rate.
-		transform.Rotate (Vector3.Scale(RotVec,new Vector3(Time.deltaTime,Time.deltaTime,Time.deltaTime)), this.space);
+		transform.Rotate (RotVec * Time.deltaTime, this.space);
 	}
 }
