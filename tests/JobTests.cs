@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One test a job of ../shared/JOBS.md, each through the example's scene as the start joins it.
+    /// One test for each thing the heads do, each through the example's scene as the start joins it.
     /// </summary>
     public class JobTests
     {
